@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class SetPlayerPos : MonoBehaviour {
+    
+    RCCAIWaypointsContainer rvc;
+    public static SetPlayerPos instance;
+
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    void Start () {
+        rvc = FindObjectOfType(typeof(RCCAIWaypointsContainer)) as RCCAIWaypointsContainer;
+    }
+	
+	void Update () {
+		
+	}
+
+    /// <summary>
+    /// Respawns the car at the first waypoint within 20 units of this object, not of the car.
+    /// Nothing happens if no waypoint is that close or no container was found.
+    /// </summary>
+    public void SetPlayer(Transform trans) {
+        if (rvc) {
+            foreach (Transform point in rvc.waypoints) {
+                if (Vector3.Distance(point.position, transform.position) < 20f) {
+                    trans.position = new Vector3(point.position.x, point.position.y, point.position.z);
+                    if (trans.name == "Player")
+                    {
+                        trans.eulerAngles = point.eulerAngles;
+                    }
+                    trans.gameObject.SetActive(true);
+                    trans.gameObject.GetComponent<RCCCarControllerV2>().changingGear = false;
+
+                    // Holds pressing true for one second, then Disable clears it.
+                    RCCUIController.instance.pressing = true;
+                    Invoke("Disable", 1);
+                    break;
+                }
+            }
+        }
+    }
+
+    private void Disable()
+    {
+        RCCUIController.instance.pressing = false;
+    }
+
+    void SetMeshRenderer(GameObject obj, bool v) {
+        MeshRenderer[] meshRen = obj.GetComponentsInChildren<MeshRenderer>();
+        foreach (MeshRenderer mr in meshRen) {
+            mr.enabled = false;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class TestRendered : MonoBehaviour {
+
+    BoxCollider r;
+    // Use this for initialization
+    void Start () {
+        r = GetComponent<BoxCollider>();
+    }
+	
+	// Update is called once per frame
+	void Update () {
+		// Logs every frame whether the box collider is seen by the main camera.
+		if(r.IsVisibleFrom(Camera.main))
+        {
+            Debug.Log("Visible");
+        } else
+        {
+            Debug.Log("Not visible");
+        }
+	}
+}
