@@ -198,23 +198,30 @@ public class PowerManager : MonoBehaviour {
         // A shielded car wrecks any MissileTarget it touches. AI cars respawn at once at their
         // StartPos with full gas, and the player returns after 1.5 seconds.
         if (isSafe && collidedObj.tag == "MissileTarget") {
-            blast.transform.position = collidedObj.transform.position;
-            blast.Play();
+            Wreck(collidedObj);
+        }
+    }
+
+    /// <summary>
+    /// Blasts a car that a shield touched or a missile hit, and puts it back.
+    /// </summary>
+    public void Wreck(GameObject collidedObj) {
+        blast.transform.position = collidedObj.transform.position;
+        blast.Play();
+        collidedObj.SetActive(false);
+        if (collidedObj.name != "Player")
+        {
+            collidedObj.transform.position = collidedObj.GetComponent<StartPos>().startPos;
+            collidedObj.transform.eulerAngles = collidedObj.GetComponent<StartPos>().startEuler;
+            collidedObj.SetActive(true);
+            collidedObj.transform.GetComponent<RCCCarControllerV2>().gasInput = 1;
+            collidedObj.transform.GetComponent<RCCCarControllerV2>().changingGear = false;
+        }
+        else if (collidedObj.name == "Player")
+        {
             collidedObj.SetActive(false);
-            if (collidedObj.name != "Player")
-            {
-                collidedObj.transform.position = collidedObj.GetComponent<StartPos>().startPos;
-                collidedObj.transform.eulerAngles = collidedObj.GetComponent<StartPos>().startEuler;
-                collidedObj.SetActive(true);
-                collidedObj.transform.GetComponent<RCCCarControllerV2>().gasInput = 1;
-                collidedObj.transform.GetComponent<RCCCarControllerV2>().changingGear = false;
-            }
-            else if (collidedObj.name == "Player")
-            {
-                collidedObj.SetActive(false);
-                tempObj = collidedObj;
-                Invoke("EnablePlayer", 1.5f);
-            }
+            tempObj = collidedObj;
+            Invoke("EnablePlayer", 1.5f);
         }
     }
 

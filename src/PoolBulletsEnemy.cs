@@ -1,0 +1,2 @@
+public class PoolBulletsEnemy : PoolBullets<PoolBulletsEnemy> {
+}

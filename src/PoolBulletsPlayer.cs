@@ -1,0 +1,2 @@
+public class PoolBulletsPlayer : PoolBullets<PoolBulletsPlayer> {
+}
