@@ -245,8 +245,7 @@ public class PowerManager : MonoBehaviour {
     private System.Collections.IEnumerator DoScale(Transform trans, Vector3 endScale, float t) {
         float timer = 0;
         while (timer <= 1f) {
-            timer += Time.deltaTime;
-            timer /= t;
+            timer += Time.deltaTime / t;
             trans.localScale = Vector3.Lerp(trans.localScale, endScale, timer);
             yield return new WaitForEndOfFrame();
         }

@@ -75,13 +75,18 @@ public class LevelTests
         Assert.True(power.gun.activeSelf);
         Assert.False(power.laser.activeSelf || level.pickups["SimpleGun"].activeSelf || power.vrPBar.activeSelf);
         Assert.InRange(bar.Value, 99, 100);
-        Engine.Run(5);
+        Engine.Run(1.5f);
+        Assert.Equal(Vector3.one, power.gun.transform.localScale);
+        Engine.Run(3.5f);
         Assert.InRange(bar.Value, 49, 51);
         Engine.Run(4.8f);
         Assert.True(power.gun.activeSelf && bar.gameObject.activeSelf);
         Engine.Run(0.4f);
-        Assert.False(power.gun.activeSelf || bar.gameObject.activeSelf);
-        Assert.True(level.pickups["SimpleGun"].activeSelf);
+        Assert.False(bar.gameObject.activeSelf);
+        // The pickup is back and the gun shrinks over 0.5 s.
+        Assert.True(power.gun.activeSelf && level.pickups["SimpleGun"].activeSelf);
+        Engine.Run(0.5f);
+        Assert.False(power.gun.activeSelf);
     }
 
     [Fact]
@@ -97,7 +102,7 @@ public class LevelTests
         Assert.False(coin.activeSelf);
         Engine.Run(5.1f);
         Assert.True(coin.activeSelf && power.laser.activeSelf);
-        Engine.Run(5.2f);
+        Engine.Run(5.5f);
         Assert.False(power.laser.activeSelf);
     }
 
