@@ -150,6 +150,10 @@ public class PowerManager : MonoBehaviour {
                 isBulletFiring = false;
                 isLaserFiring = false;
                 shield.SetActive(true);
+                if (safePower != null) {
+                    CancelInvoke("EnableSafePower");
+                    safePower.SetActive(true);
+                }
                 collidedObj.SetActive(false);
                 isSafe = true;
                 safePower = collidedObj;

@@ -118,6 +118,17 @@ public class LevelTests
         Assert.True(power.blast.isPlaying && level.aiCar.activeSelf);
         Assert.Equal(new Vector3(1, 0, 210), power.blast.transform.position);
         Assert.Equal(new Vector3(4, 0, 30), ai.position);
+
+        // A second shield puts the first pickup back and runs its own 10 s.
+        var second = level.pickups["second Safe"] = new GameObject("Safe");
+        second.transform.parent = level.pickups["Safe"].transform.parent;
+        second.transform.position = new Vector3(0, 0, 250);
+        second.AddComponent<BoxCollider>().isTrigger = true;
+        Engine.Run(5);
+        Take("second Safe");
+        Assert.True(level.pickups["Safe"].activeSelf);
+        Engine.Run(5.2f);
+        Assert.True(power.shield.activeSelf && power.isSafe);
         level.player.SetActive(false);
         Assert.False(power.shield.activeSelf || power.isSafe || power.simplePBar.activeSelf);
 
