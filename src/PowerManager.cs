@@ -325,7 +325,8 @@ public class PowerManager : MonoBehaviour {
 
     private void EnableMissilePower() {
         missilePower.SetActive(true);
-        // Makes the car a target again so shields can wreck it.
+        // A dropped missile is not fired. Makes the car a target again so shields can wreck it.
+        CancelInvoke("SetFiringObjectForMissile");
         gameObject.tag = "MissileTarget";
         if (gameObject.activeInHierarchy) {
             missile.SetActive(false);

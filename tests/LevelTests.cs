@@ -182,6 +182,11 @@ public class LevelTests
         Assert.False(power.missile.activeSelf);
         Assert.True(level.pickups["Missile"].activeSelf);
         Assert.Equal("MissileTarget", level.player.tag);
+        // Dropped before its 1.5 s grow ends, it is not fired and the car stays a target.
+        Take("Missile");
+        Take("Laser");
+        Engine.Run(2);
+        Assert.Equal("MissileTarget", level.player.tag);
     }
 
     [Fact]
