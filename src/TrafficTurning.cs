@@ -23,7 +23,7 @@ public class TrafficTurning : MonoBehaviour {
 
     /// <summary>
     /// Shows each texture as the emission map for speed seconds, then starts itself again, so the
-    /// cycle repeats.
+    /// cycle repeats. With no textures it stops.
     /// </summary>
     public IEnumerator PlayEffects() {
         
@@ -34,7 +34,8 @@ public class TrafficTurning : MonoBehaviour {
             yield return new WaitForSeconds(speed);
         }
         index = 0;
-        StartCoroutine(PlayEffects());
+        if (textures.Count > 0)
+            StartCoroutine(PlayEffects());
     }
 
     public void DoActivateTrigger()

@@ -109,6 +109,8 @@ public class ScreenTests
         Texture red = new Texture2D(1, 1), green = new Texture2D(1, 1);
         turning.textures = new List<Texture> { red, green };
         turning.speed = 0.5f;
+        // A light with no textures shows none and must not hang.
+        new GameObject("Dark").AddComponent<MeshRenderer>().gameObject.AddComponent<TrafficTurning>().textures = new List<Texture>();
         foreach (var shown in new[] { red, green, red, green })
         {
             Engine.Run(0.25f);
