@@ -93,6 +93,7 @@ public class UIManager : MonoBehaviour
             // 3.5 seconds in all. The other buttons need about 2 seconds.
             if(Starttime>3.0f){
                 StartCoroutine("ButtonEvent");
+                Starttime = 0.0f;
                 return;
             }
         }
@@ -101,6 +102,7 @@ public class UIManager : MonoBehaviour
             ExitTime += Time.deltaTime;
             if(ExitTime>1.5f){
                 StartCoroutine("ButtonExitEvent");
+                ExitTime = 0.0f;
                 return;
             }
         }
@@ -110,6 +112,7 @@ public class UIManager : MonoBehaviour
             if (NoTime > 1.5f)
             {
                 StartCoroutine("NoEvent");
+                NoTime = 0.0f;
                 return;
             }
         }
@@ -119,6 +122,7 @@ public class UIManager : MonoBehaviour
             if (YesTime > 1.5f)
             {
                 StartCoroutine("YesEvent");
+                YesTime = 0.0f;
                 return;
             }
         }
