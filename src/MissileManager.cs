@@ -5,7 +5,7 @@ using UnityEngine;
 /// and wrecks it on arrival as a shielded car would.
 /// </summary>
 public class MissileManager : MonoBehaviour {
-    public static MissileManager instace;
+    public static MissileManager instance;
     public static GameObject firingObject;
     public static Transform firingPoint;
     public GameObject missile;
@@ -13,7 +13,7 @@ public class MissileManager : MonoBehaviour {
     private GameObject target;
 
     void Awake() {
-        instace = this;
+        instance = this;
     }
 
     public void InitializeValue() {

@@ -233,7 +233,7 @@ public class PowerManager : MonoBehaviour {
     {
         MissileManager.firingObject = this.gameObject;
         MissileManager.firingPoint = firingPoint;
-        MissileManager.instace.InitializeValue();
+        MissileManager.instance.InitializeValue();
     }
 
     GameObject tempObj;
