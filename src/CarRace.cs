@@ -16,7 +16,7 @@ public class CarRace : MonoBehaviour
     /// looking down gives small values.
     /// </summary>
     private const int RIGHT_ANGLE_UP = 300;
-    private const int Right_ANGLE_DOWN = 100;
+    private const int RIGHT_ANGLE_DOWN = 100;
     public Text txt;
     public Transform sofie;
     public GameObject im1;
@@ -58,7 +58,7 @@ public class CarRace : MonoBehaviour
                 gas.GetComponent<RCCUIController>().pressing = false;
             }
 
-            else if(x > 0 && x <= Right_ANGLE_DOWN)
+            else if(x > 0 && x <= RIGHT_ANGLE_DOWN)
             {
                 gas.GetComponent<RCCUIController>().pressing = true;
                 brake.GetComponent<RCCUIController>().pressing = false;

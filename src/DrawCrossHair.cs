@@ -37,9 +37,9 @@ public class DrawCrossHair : MonoBehaviour
             float xMin = Screen.width / 4 - 50 / 2;
             float yMin = Screen.height / 2 - 50 / 2;
             GUI.DrawTexture(new Rect(xMin, yMin, 50, 50), texture2D);
-            float xMaxi = Screen.width / 2 + Screen.width / 4;
-            float yMax = Screen.height / 2 - 50 / 2;
-            GUI.DrawTexture(new Rect(xMaxi, yMax, 50, 50), texture2D);
+            float xRight = Screen.width / 2 + Screen.width / 4;
+            float yRight = Screen.height / 2 - 50 / 2;
+            GUI.DrawTexture(new Rect(xRight, yRight, 50, 50), texture2D);
         }
     }
 }

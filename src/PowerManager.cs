@@ -23,13 +23,13 @@ public class PowerManager : MonoBehaviour {
     public GameObject simplePBar;
     public GameObject vrPBar;
     private GameObject progressbar;
-    private ProgressBarBehaviour p;
+    private ProgressBarBehaviour barBehaviour;
     public bool isSafe;
     public ParticleSystem blast;
     public GameObject shield;
     public Transform firingPoint;
     public bool isMissileFired;
-    private Coroutine C;
+    private Coroutine countdown;
 
     void Start () {
         if (isPlayer)
@@ -49,7 +49,7 @@ public class PowerManager : MonoBehaviour {
                     progressbar = simplePBar;
                 }
             }
-            p = progressbar.GetComponent<ProgressBarBehaviour>();
+            barBehaviour = progressbar.GetComponent<ProgressBarBehaviour>();
         }
     }
 
@@ -72,8 +72,8 @@ public class PowerManager : MonoBehaviour {
             if (isPlayer) {
                 // Any power pickup restarts the countdown from 100 over 10 seconds, matching the
                 // 10 second Invoke timers below.
-                if (C != null) {
-                    StopCoroutine(C);
+                if (countdown != null) {
+                    StopCoroutine(countdown);
                 }
 
                 // A coin only matters while a timed power runs, so otherwise the player ignores
@@ -86,8 +86,8 @@ public class PowerManager : MonoBehaviour {
                 if (collidedObj.gameObject.name != "Missile")
                 {
                     progressbar.SetActive(true);
-                    p.Value = 100;
-                    C = StartCoroutine(DecreasePowerTime(10f));
+                    barBehaviour.Value = 100;
+                    countdown = StartCoroutine(DecreasePowerTime(10f));
                 }
             }
 
@@ -224,7 +224,7 @@ public class PowerManager : MonoBehaviour {
         else if (collidedObj.name == "Player")
         {
             collidedObj.SetActive(false);
-            tempObj = collidedObj;
+            wreckedPlayer = collidedObj;
             Invoke("EnablePlayer", 1.5f);
         }
     }
@@ -236,11 +236,11 @@ public class PowerManager : MonoBehaviour {
         MissileManager.instance.InitializeValue();
     }
 
-    GameObject tempObj;
+    GameObject wreckedPlayer;
 
     private void EnablePlayer() {
         print("Player enable");
-        SetPlayerPos.instance.SetPlayer(tempObj.transform);
+        SetPlayerPos.instance.SetPlayer(wreckedPlayer.transform);
     }
     #region Animations
     /// <summary>
@@ -265,7 +265,7 @@ public class PowerManager : MonoBehaviour {
         var divider = 1.0f / time;
         while (counter > 0) {
             counter -= Time.deltaTime * divider;
-            p.Value = counter * 100f;
+            barBehaviour.Value = counter * 100f;
             yield return new WaitForEndOfFrame();
         }
         progressbar.SetActive(false);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SetPlayerPos : MonoBehaviour {
     
-    RCCAIWaypointsContainer rvc;
+    RCCAIWaypointsContainer waypointsContainer;
     public static SetPlayerPos instance;
 
     private void Awake()
@@ -11,7 +11,7 @@ public class SetPlayerPos : MonoBehaviour {
     }
 
     void Start () {
-        rvc = FindObjectOfType(typeof(RCCAIWaypointsContainer)) as RCCAIWaypointsContainer;
+        waypointsContainer = FindObjectOfType(typeof(RCCAIWaypointsContainer)) as RCCAIWaypointsContainer;
     }
 	
 	void Update () {
@@ -23,8 +23,8 @@ public class SetPlayerPos : MonoBehaviour {
     /// Nothing happens if no waypoint is that close or no container was found.
     /// </summary>
     public void SetPlayer(Transform trans) {
-        if (rvc) {
-            foreach (Transform point in rvc.waypoints) {
+        if (waypointsContainer) {
+            foreach (Transform point in waypointsContainer.waypoints) {
                 if (Vector3.Distance(point.position, transform.position) < 20f) {
                     trans.position = new Vector3(point.position.x, point.position.y, point.position.z);
                     if (trans.name == "Player")

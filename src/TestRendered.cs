@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class TestRendered : MonoBehaviour {
 
-    BoxCollider r;
+    BoxCollider boxCollider;
     // Use this for initialization
     void Start () {
-        r = GetComponent<BoxCollider>();
+        boxCollider = GetComponent<BoxCollider>();
     }
 	
 	// Update is called once per frame
 	void Update () {
 		// Logs every frame whether the box collider is seen by the main camera.
-		if(r.IsVisibleFrom(Camera.main))
+		if(boxCollider.IsVisibleFrom(Camera.main))
         {
             Debug.Log("Visible");
         } else

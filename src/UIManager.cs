@@ -12,7 +12,7 @@ public class UIManager : MonoBehaviour
     bool isExit;
     bool isNo;
     bool isYes;
-    float Starttime;
+    float StartTime;
     float ExitTime;
     float NoTime;
     float YesTime;
@@ -22,15 +22,15 @@ public class UIManager : MonoBehaviour
         // unchanged.
         if (PlayerPrefs.HasKey("Mode"))
         {
-           int modei= PlayerPrefs.GetInt("Mode", 0);
-           if (modei == 1)
+           int mode= PlayerPrefs.GetInt("Mode", 0);
+           if (mode == 1)
             {
                 if (EventSystem!= null)
                 {
                     EventSystem.GetComponent<GazeInputModule>().enabled = true;
                 }
             }
-            if(modei == 0)
+            if(mode == 0)
             {
                 if (EventSystem != null)
                 {
@@ -46,7 +46,7 @@ public class UIManager : MonoBehaviour
     public void OnStartButtonExitClicked()
     {
         isEnter = false;
-        Starttime = 0.0f;
+        StartTime = 0.0f;
         // StopCoroutine by string only stops coroutines started by the same string, so these names
         // must match the method names.
         StopCoroutine("ButtonEvent");
@@ -88,12 +88,12 @@ public class UIManager : MonoBehaviour
         // first timer past its limit returns, so later timers skip that frame.
         if (isEnter == true)
         {
-            Starttime += Time.deltaTime;
+            StartTime += Time.deltaTime;
             // The start button needs more than 3 seconds of gaze plus the 0.5 second delay, about
             // 3.5 seconds in all. The other buttons need about 2 seconds.
-            if(Starttime>3.0f){
+            if(StartTime>3.0f){
                 StartCoroutine("ButtonEvent");
-                Starttime = 0.0f;
+                StartTime = 0.0f;
                 return;
             }
         }

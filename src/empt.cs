@@ -3,12 +3,12 @@ using UnityEngine;
 public class empt : MonoBehaviour
 {
 
-    private BoxCollider collidert;
+    private BoxCollider boxCollider;
     void Start()
     {
 
         // Caches the BoxCollider on this object; null when none is attached.
-        collidert = GetComponent<BoxCollider>();
+        boxCollider = GetComponent<BoxCollider>();
 
     }
 
