@@ -78,12 +78,12 @@ public class PowerManager : MonoBehaviour {
 
                 // A coin only matters while a timed power runs, so otherwise the player ignores
                 // it.
-                if (collidedObj.gameObject.tag == "coin" && !isBulletFiring && !isLaserFiring && !isSafe) {
+                if (collidedObj.tag == "coin" && !isBulletFiring && !isLaserFiring && !isSafe) {
                     return;
                 }
 
                 // The missile has no countdown because it lasts until fired.
-                if (collidedObj.gameObject.name != "Missile")
+                if (collidedObj.name != "Missile")
                 {
                     progressbar.SetActive(true);
                     barBehaviour.Value = 100;

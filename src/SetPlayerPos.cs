@@ -11,7 +11,7 @@ public class SetPlayerPos : MonoBehaviour {
     }
 
     void Start () {
-        waypointsContainer = FindObjectOfType(typeof(RCCAIWaypointsContainer)) as RCCAIWaypointsContainer;
+        waypointsContainer = FindObjectOfType<RCCAIWaypointsContainer>();
     }
 	
 	void Update () {
@@ -26,7 +26,7 @@ public class SetPlayerPos : MonoBehaviour {
         if (waypointsContainer) {
             foreach (Transform point in waypointsContainer.waypoints) {
                 if (Vector3.Distance(point.position, transform.position) < 20f) {
-                    trans.position = new Vector3(point.position.x, point.position.y, point.position.z);
+                    trans.position = point.position;
                     if (trans.name == "Player")
                     {
                         trans.eulerAngles = point.eulerAngles;
