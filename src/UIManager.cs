@@ -18,19 +18,19 @@ public class UIManager : MonoBehaviour
     float YesTime;
     void OnEnable()
     {
-        // 1 turns gaze input on and 0 turns it off. A missing key or any other value leaves it
-        // unchanged.
+        // VR mode turns gaze input on and simple mode turns it off. A missing key or any
+        // other value leaves it unchanged.
         if (PlayerPrefs.HasKey("Mode"))
         {
            int mode= PlayerPrefs.GetInt("Mode", 0);
-           if (mode == 1)
+           if (mode == (int)eModes.VR)
             {
                 if (EventSystem!= null)
                 {
                     EventSystem.GetComponent<GazeInputModule>().enabled = true;
                 }
             }
-            if(mode == 0)
+            if(mode == (int)eModes.Simple)
             {
                 if (EventSystem != null)
                 {
